@@ -56,11 +56,12 @@ public static class Host
         bool Number(int i, out float f) { f = 0; return w.Length > i && float.TryParse(w[i], NumberStyles.Float, CultureInfo.InvariantCulture, out f); }
         KeyCode key = KeyCode.None;
         bool Key() => w.Length > 1 && Enum.TryParse(w[1], out key) && key != KeyCode.None;
+        KeyCode[] keys = w.Length > 1 ? w[1].Split('+').Select(k => Enum.TryParse(k, out KeyCode c) ? c : KeyCode.None).ToArray() : null;
         switch (w[0])
         {
-            case "wait": return Number(1, out float s) ? () => Hold(KeyCode.None, s) : null;
+            case "wait": return Number(1, out float s) ? () => Hold(new KeyCode[0], s) : null;
             case "key": return Key() ? () => Frame(() => { Input.pressed.Add(key); Input.held.Add(key); }) : null;
-            case "hold": return Key() && Number(2, out float h) ? () => Hold(key, h) : null;
+            case "hold": return keys != null && !keys.Contains(KeyCode.None) && Number(2, out float h) ? () => Hold(keys, h) : null;
             case "interact": return () => Frame(() => Input.interactPressed = true);
             case "mouse": return Number(1, out float dx) && Number(2, out float dy) ? () => Frame(() => Input.mouseMove = new Vector2(dx, dy)) : null;
             case "look": return () => Console.Write(Look());
@@ -90,13 +91,13 @@ public static class Host
         Input.Clear();
     }
 
-    /// <summary>Runs the frames of that many seconds of game time, key held throughout.</summary>
-    static void Hold(KeyCode key, float seconds)
+    /// <summary>Runs the frames of that many seconds of game time, the keys held throughout.</summary>
+    static void Hold(KeyCode[] keys, float seconds)
     {
         double end = Time.time + seconds - 1e-4;
         for (bool first = true; Time.time < end && !Engine.quit; first = false)
         {
-            Frame(() => { if (key != KeyCode.None) { Input.held.Add(key); if (first) { Input.pressed.Add(key); } } });
+            Frame(() => { Input.held.UnionWith(keys); if (first) { Input.pressed.UnionWith(keys); } });
         }
     }
 

@@ -27,9 +27,9 @@ public class SETTINGS : MonoBehaviour
     public void ChangeSensitivity()
     {
         sensitivity = s_sens.value;
-        // Writing both axes overwrites a negative Y set by ChangeInvertY.
+        // Y keeps the negative sign that invert Y gives it.
         PlayerController.instance.lookSensitivityX = sensitivity;
-        PlayerController.instance.lookSensitivityY = sensitivity;
+        PlayerController.instance.lookSensitivityY = invertY ? -sensitivity : sensitivity;
     }
 
     public void ChangeInvertY()

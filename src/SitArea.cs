@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class SitArea : MonoBehaviour
 {
-    bool sitting = true;
+    bool sitting = false;
     public GameObject text_standUp;
     private void Update()
     {
