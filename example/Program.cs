@@ -54,14 +54,13 @@ public static class Host
     static Action Parse(string[] w)
     {
         bool Number(int i, out float f) { f = 0; return w.Length > i && float.TryParse(w[i], NumberStyles.Float, CultureInfo.InvariantCulture, out f); }
-        KeyCode key = KeyCode.None;
-        bool Key() => w.Length > 1 && Enum.TryParse(w[1], out key) && key != KeyCode.None;
         KeyCode[] keys = w.Length > 1 ? w[1].Split('+').Select(k => Enum.TryParse(k, out KeyCode c) ? c : KeyCode.None).ToArray() : null;
+        bool Keys() => keys != null && !keys.Contains(KeyCode.None);
         switch (w[0])
         {
             case "wait": return Number(1, out float s) ? () => Hold(new KeyCode[0], s) : null;
-            case "key": return Key() ? () => Frame(() => { Input.pressed.Add(key); Input.held.Add(key); }) : null;
-            case "hold": return keys != null && !keys.Contains(KeyCode.None) && Number(2, out float h) ? () => Hold(keys, h) : null;
+            case "key": return Keys() && keys.Length == 1 ? () => Frame(() => { Input.pressed.UnionWith(keys); Input.held.UnionWith(keys); }) : null;
+            case "hold": return Keys() && Number(2, out float h) ? () => Hold(keys, h) : null;
             case "interact": return () => Frame(() => Input.interactPressed = true);
             case "mouse": return Number(1, out float dx) && Number(2, out float dy) ? () => Frame(() => Input.mouseMove = new Vector2(dx, dy)) : null;
             case "look": return () => Console.Write(Look());

@@ -7,7 +7,7 @@ namespace UnityEngine
 {
     public static class Mathf
     {
-        public const float Deg2Rad = (float)(Math.PI / 180.0), Rad2Deg = (float)(180.0 / Math.PI);
+        public const float Rad2Deg = (float)(180.0 / Math.PI);
         public static float Clamp(float value, float min, float max) => value < min ? min : value > max ? max : value;
         public static float Abs(float f) => Math.Abs(f);
         public static float Sqrt(float f) => (float)Math.Sqrt(f);
@@ -15,8 +15,7 @@ namespace UnityEngine
 
     public static class Random
     {
-        static System.Random generator = new System.Random();
-        public static void InitState(int seed) => generator = new System.Random(seed);
+        static readonly System.Random generator = new System.Random();
         /// <summary>An int from min up to, not including, max.</summary>
         public static int Range(int min, int max) => max > min ? generator.Next(min, max) : min;
         /// <summary>A float from min to max, both included.</summary>
@@ -43,7 +42,6 @@ namespace UnityEngine
         public float magnitude => Mathf.Sqrt(x * x + y * y + z * z);
         public Vector3 normalized => magnitude > 1e-5f ? this / magnitude : zero;
         public static float Magnitude(Vector3 v) => v.magnitude;
-        public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
         public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
         public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
         public static Vector3 operator -(Vector3 a) => new Vector3(-a.x, -a.y, -a.z);
@@ -88,7 +86,6 @@ namespace UnityEngine
 
         /// <summary>Rotates about Z, then X, then Y, as the engine does; angles in degrees.</summary>
         public static Quaternion Euler(float x, float y, float z) => Axis(0, 1, 0, y) * Axis(1, 0, 0, x) * Axis(0, 0, 1, z);
-        public static Quaternion Euler(Vector3 euler) => Euler(euler.x, euler.y, euler.z);
 
         static Quaternion Axis(float ax, float ay, float az, float degrees)
         {
