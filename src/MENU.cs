@@ -7,7 +7,7 @@ public class MENU : MonoBehaviour
     public static MENU instance;
 
     /// <summary>
-    /// While false, every button except the options ones does nothing.
+    /// While false, every button except Close in the options panel does nothing.
     /// </summary>
     bool inputAllowed = true;
     public GameObject optionsMenu;
@@ -77,6 +77,7 @@ public class MENU : MonoBehaviour
 
     public void Button_Options()
     {
+        if (!inputAllowed) { return; }
         EnableOptions();
     }
 

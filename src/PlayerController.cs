@@ -54,9 +54,11 @@ public class PlayerController : MonoBehaviour
         cc = GetComponent<CharacterController>();
         cam = transform.GetComponentInChildren<Camera>();
         // Yaw and pitch start from the camera's placed rotation so the view does not snap on the
-        // first frame. Pitch is stored negated to match the -camRot.y used below.
+        // first frame. Pitch is stored negated to match the -camRot.y used below, and an upward
+        // tilt (euler pitch near 360) is brought back to a small positive value.
         camRot.x = cam.transform.rotation.eulerAngles.y;
         camRot.y = -cam.transform.rotation.eulerAngles.x;
+        if (camRot.y < -180f) { camRot.y += 360f; }
 
         // The compass only ever gets yaw, so looking up or down never tilts the walking direction.
         compass = new GameObject().transform;
