@@ -63,8 +63,8 @@ public class PlayerController : MonoBehaviour
         // The compass only ever gets yaw, so looking up or down never tilts the walking direction.
         compass = new GameObject().transform;
         compass.name = "compass";
-        compass.transform.parent = this.transform;
-        compass.transform.position = cam.transform.position;
+        compass.parent = this.transform;
+        compass.position = cam.transform.position;
     }
 
     void Update()
@@ -96,7 +96,7 @@ public class PlayerController : MonoBehaviour
         if (Input.GetKey(KeyCode.LeftShift)) { movementInputXY *= shiftSpeedMultiplier; }
 
         // Compass
-        Vector3 newDir = compass.transform.TransformDirection(new Vector3(movementInputXY.x, 0, movementInputXY.y));
+        Vector3 newDir = compass.TransformDirection(new Vector3(movementInputXY.x, 0, movementInputXY.y));
         movementInputXY.x = newDir.x;
         movementInputXY.y = newDir.z;
 

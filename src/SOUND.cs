@@ -17,7 +17,7 @@ public class SOUND : MonoBehaviour
     {
         GameObject g = new GameObject();
         g.transform.SetParent(this.transform);
-        AudioSource a = g.AddComponent<AudioSource>() as AudioSource;
+        AudioSource a = g.AddComponent<AudioSource>();
         g.transform.position = position;
         a.volume = vol;
         a.spatialBlend = spatial;

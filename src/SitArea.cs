@@ -42,7 +42,7 @@ public class SitArea : MonoBehaviour
     {
         sitting = false;
         // The first child marks where the player is put on standing up.
-        Transform sitPoint = transform.GetChild(0).transform;
+        Transform sitPoint = transform.GetChild(0);
         CharacterController cController = PLAYER.instance.playerT.GetComponent<CharacterController>();
 
         cController.transform.position = sitPoint.position;

@@ -66,7 +66,7 @@ public class Stove : MonoBehaviour
         cVal += Time.deltaTime / cookTime;
         // Drives the shader's _cooked value on the first child's material, giving a gradual colour
         // change.
-        cookedFood.transform.GetChild(0).transform.GetComponent<Renderer>().material.SetFloat("_cooked", cVal);
+        cookedFood.transform.GetChild(0).GetComponent<Renderer>().material.SetFloat("_cooked", cVal);
     }
     void StartCooking()
     {
@@ -79,7 +79,7 @@ public class Stove : MonoBehaviour
         smokeSystem.Play();
         // Reset before cooking starts so the shader begins from raw.
         cVal = 0;
-        cookedFood.transform.GetChild(0).transform.GetComponent<Renderer>().material.SetFloat("_cooked", 0);
+        cookedFood.transform.GetChild(0).GetComponent<Renderer>().material.SetFloat("_cooked", 0);
         // Uses the cookTime set just above, so the timer matches the fast-mode duration.
         Invoke("FinishCooking", cookTime);
     }

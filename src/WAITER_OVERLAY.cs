@@ -21,7 +21,7 @@ public class WAITER_OVERLAY : MonoBehaviour
     public void Fade(bool fadeTo = true, float t = 1)
     {
         // t = 2 gives speed 0.5, so a full fade takes two seconds.
-        speed = 1f / (float)t;
+        speed = 1f / t;
 
         if(fadeTo)
         {
@@ -38,6 +38,6 @@ public class WAITER_OVERLAY : MonoBehaviour
     void Update()
     {
         // Also pulls RGB toward white, and the step limits the whole colour's change.
-        img.color = Vector4.MoveTowards(img.color, new Vector4(1,1,1,idealAlpha), (float)speed * Time.deltaTime);
+        img.color = Vector4.MoveTowards(img.color, new Vector4(1,1,1,idealAlpha), speed * Time.deltaTime);
     }
 }
