@@ -33,8 +33,7 @@ public class Footsteps : MonoBehaviour
         if (walking)
         {
             int ch = Random.Range(0, footstepFxs.Length);
-            float vol = 1;
-            vol = Mathf.Clamp(cc.velocity.magnitude * .4f, 0f, 1f);
+            float vol = Mathf.Clamp(cc.velocity.magnitude * .4f, 0f, 1f);
             SOUND.instance.SoundAtPoint(footstepFxs[ch], transform.position, vol, 0);
         }
     }

@@ -116,7 +116,7 @@ public class PLAYER : MonoBehaviour
 
 
         crosshair_illegal.SetActive(false);
-        RaycastHit hitObject = new RaycastHit();
+        RaycastHit hitObject;
         // Interaction reach is 3.5 units from the main camera.
         if (Physics.Raycast(new Ray(Camera.main.transform.position, Camera.main.transform.forward), out hitObject, 3.5f))
         {
@@ -125,7 +125,6 @@ public class PLAYER : MonoBehaviour
             if (t != null)
             {
                 a = t.allowed;
-                hit = a;
             }
             hit = t != null;
 
