@@ -5,7 +5,7 @@ public class Counter : MonoBehaviour
     /// <summary>
     /// Alternates the knife tilt so successive chops rock it up and down.
     /// </summary>
-    bool p = false; //toggle
+    bool knifeRaised = false;
     public Transform knifeTransform;
     public GameObject lookCol;
     public GameObject pref_food_onCounter;
@@ -19,10 +19,10 @@ public class Counter : MonoBehaviour
 
     void DisplaceKnife()
     {
-        p = !p;
-        // Rotating by -10 then +10 returns the knife to its starting angle every two chops.
+        knifeRaised = !knifeRaised;
+        // Rotating by +10 then -10 returns the knife to its starting angle every two chops.
         float raiseK = -10;
-        if (p)
+        if (knifeRaised)
         {
             raiseK = 10;
         }

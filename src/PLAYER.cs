@@ -120,18 +120,18 @@ public class PLAYER : MonoBehaviour
         // Interaction reach is 3.5 units from the main camera.
         if (Physics.Raycast(new Ray(Camera.main.transform.position, Camera.main.transform.forward), out hitObject, 3.5f))
         {
-            Interactable t = hitObject.transform.GetComponent<Interactable>();
-            bool a = false;
-            if (t != null)
+            Interactable target = hitObject.transform.GetComponent<Interactable>();
+            bool allowed = false;
+            if (target != null)
             {
-                a = t.allowed;
+                allowed = target.allowed;
             }
-            hit = t != null;
+            hit = target != null;
 
 
             // The illegal crosshair shows for a disallowed target, or for any target while food is
             // carried.
-            if (hit && !a)
+            if (hit && !allowed)
             {
                 crosshair_illegal.SetActive(true);
             }
@@ -141,9 +141,9 @@ public class PLAYER : MonoBehaviour
 
 
             // A disallowed target still gets Interact, after the illegal-action notice.
-            if (Input.GetButtonDown("Interact") && t != null & legal)
+            if (Input.GetButtonDown("Interact") && target != null & legal)
             {
-                if (legal) { if (!a) { CANVAS_Player.instance.IllegalAction(); } }
+                if (legal) { if (!allowed) { CANVAS_Player.instance.IllegalAction(); } }
                 hitObject.transform.GetComponent<Interactable>().Interact();
             }
         }

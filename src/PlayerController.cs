@@ -8,7 +8,7 @@ public class PlayerController : MonoBehaviour
 {
     public static PlayerController instance;
 
-    // Input & Moveement Variables
+    // Input & Movement Variables
     public float lookSensitivityX = 1f;
     public float lookSensitivityY = 1f;
     public float movementSpeed = 12f;

@@ -6,7 +6,7 @@ public class Stove : MonoBehaviour
     public GameObject pref_food_onStove;
     public Transform foodSpawn;
     public bool hasFood = false;
-    GameObject cookedFood;
+    GameObject foodOnStove;
     /// <summary>
     /// Seconds to cook; fast mode in the editor cuts it to 1.
     /// </summary>
@@ -15,7 +15,7 @@ public class Stove : MonoBehaviour
     /// <summary>
     /// Goes from 0 toward 1 over cookTime, e.g. after 7.5 of 15 seconds it is 0.5.
     /// </summary>
-    float cVal; // cooking value
+    float cookedValue;
     public GameObject food_cooked;
     public ParticleSystem smokeSystem;
     public AudioClip sfx_timerDing;
@@ -54,7 +54,7 @@ public class Stove : MonoBehaviour
         }
         hasFood = true;
         PLAYER.instance.LoseChoppedFood();
-        cookedFood = Instantiate(pref_food_onStove, foodSpawn.position, foodSpawn.rotation);
+        foodOnStove = Instantiate(pref_food_onStove, foodSpawn.position, foodSpawn.rotation);
         StartCooking();
     }
     void _U_Cooking()
@@ -63,10 +63,10 @@ public class Stove : MonoBehaviour
         {
             return;
         }
-        cVal += Time.deltaTime / cookTime;
+        cookedValue += Time.deltaTime / cookTime;
         // Drives the shader's _cooked value on the first child's material, giving a gradual colour
         // change.
-        cookedFood.transform.GetChild(0).GetComponent<Renderer>().material.SetFloat("_cooked", cVal);
+        foodOnStove.transform.GetChild(0).GetComponent<Renderer>().material.SetFloat("_cooked", cookedValue);
     }
     void StartCooking()
     {
@@ -78,8 +78,8 @@ public class Stove : MonoBehaviour
         }
         smokeSystem.Play();
         // Reset before cooking starts so the shader begins from raw.
-        cVal = 0;
-        cookedFood.transform.GetChild(0).GetComponent<Renderer>().material.SetFloat("_cooked", 0);
+        cookedValue = 0;
+        foodOnStove.transform.GetChild(0).GetComponent<Renderer>().material.SetFloat("_cooked", 0);
         // Uses the cookTime set just above, so the timer matches the fast-mode duration.
         Invoke("FinishCooking", cookTime);
     }
@@ -89,7 +89,7 @@ public class Stove : MonoBehaviour
         SOUND.instance.SoundAtPoint(sfx_timerDing, transform.position, 0.73f, 1);
         // The cooking item is swapped for a separate cooked object at the same spot.
         Instantiate(food_cooked, foodSpawn.position, foodSpawn.rotation);
-        Destroy(cookedFood);
+        Destroy(foodOnStove);
         // Cleared after destroying so Update stops touching the destroyed object.
         cooking = false;
     }
