@@ -144,7 +144,7 @@ public class PLAYER : MonoBehaviour
             if (Input.GetButtonDown("Interact") && target != null & legal)
             {
                 if (legal) { if (!allowed) { CANVAS_Player.instance.IllegalAction(); } }
-                hitObject.transform.GetComponent<Interactable>().Interact();
+                target.Interact();
             }
         }
         crosshair_interact.SetActive(hit);
